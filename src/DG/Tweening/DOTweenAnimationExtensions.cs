@@ -1,0 +1,19 @@
+using DG.Tweening;
+using DG.Tweening.Core;
+using DG.Tweening.Plugins;
+using DG.Tweening.Plugins.Core.PathCore;
+using UnityEngine;
+
+namespace DG.Tweening
+{
+    public static class DOTweenAnimationExtensions
+    {
+        /// <summary>
+        /// True when the component is T or derives from it; false for null.
+        /// </summary>
+        public static bool IsSameOrSubclassOf<T>(this UnityEngine.Component t)
+        {
+            return t is T;
+        }
+    }
+}
