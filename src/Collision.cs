@@ -11,7 +11,7 @@ public class Collision : MonoBehaviour
         this.gameObject.SetActive(false);
         txt.SetActive(true);
         txt.transform.position = this.gameObject.GetComponent<Transform>().position;
-        txt.transform.position.AddPosY(5);
+        txt.transform.position = txt.transform.position.AddPosY(5);
         Invoke("Active_false", 1f);
         
         Time.timeScale = 3f;

@@ -13,7 +13,7 @@ public class Collision_Star : MonoBehaviour
         this.gameObject.SetActive(false);
         txt.SetActive(true);
         txt.transform.position = this.gameObject.GetComponent<Transform>().position;
-        txt.transform.position.AddPosY(5);
+        txt.transform.position = txt.transform.position.AddPosY(5);
         Invoke("Active_false", 1f);
 
         // Any trigger entering scores, not just a player.

@@ -1,7 +1,4 @@
 using DG.Tweening;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins;
-using DG.Tweening.Plugins.Core.PathCore;
 using UnityEngine;
 
 namespace DG.Tweening
