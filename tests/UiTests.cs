@@ -150,26 +150,26 @@ public class UiTests
         List<UIVertex> original = new List<UIVertex>();
         for (int i = 0; i < 3; i++)
             original.Add(new UIVertex { position = new Vector3(i, 1, 0), color = Color.white });
-        foreach ((SUIOutLine.OUTLINE_STYLE style, int blocks) in new[] { (SUIOutLine.OUTLINE_STYLE.Line4, 5), (SUIOutLine.OUTLINE_STYLE.Line8, 9) })
+        List<UIVertex> Modify()
         {
-            outline.lineStyle = style;
             VertexHelper vh = new VertexHelper();
             vh.AddUIVertexTriangleStream(original);
             outline.ModifyMesh(vh);
             List<UIVertex> stream = new List<UIVertex>();
             vh.GetUIVertexStream(stream);
+            return stream;
+        }
+        foreach ((SUIOutLine.OUTLINE_STYLE style, int blocks) in new[] { (SUIOutLine.OUTLINE_STYLE.Line4, 5), (SUIOutLine.OUTLINE_STYLE.Line8, 9) })
+        {
+            outline.lineStyle = style;
+            List<UIVertex> stream = Modify();
             Assert.Equal(3 * blocks, stream.Count);
             Assert.Equal(new Vector3(1, 4, 0), stream[1].position);
             Assert.Equal(Color.gray, stream[1].color);
             Assert.Equal(original, stream.GetRange(stream.Count - 3, 3));
         }
         outline.enabled = false;
-        VertexHelper untouched = new VertexHelper();
-        untouched.AddUIVertexTriangleStream(original);
-        outline.ModifyMesh(untouched);
-        List<UIVertex> kept = new List<UIVertex>();
-        untouched.GetUIVertexStream(kept);
-        Assert.Equal(original, kept);
+        Assert.Equal(original, Modify());
     }
 
     [Fact]
