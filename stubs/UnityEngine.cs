@@ -170,7 +170,7 @@ namespace UnityEngine
         public Vector3 localPosition { get; set; }
         public Quaternion rotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = Vector3.one;
-        public Transform parent => mParent;
+        internal Transform parent => mParent;
 
         public Vector3 position
         {
