@@ -47,7 +47,7 @@ public class GameOver : MonoBehaviour
             yield return new WaitForSeconds(0.3f);
         }
         // The ad is shown as soon as it loads, not when the game ends.
-        if (count == 5)
+        if (!interstitial.IsLoaded())
         {
             Debug.Log("광고 요청 실패");
         }

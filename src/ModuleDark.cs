@@ -44,11 +44,12 @@ public class ModuleDark : MonoBehaviour
 
     public void Toggle(bool enable)
     {
-        gameObject.SetActive(enable);
-
         if (enable)
+        {
+            gameObject.SetActive(true);
             group.DOFade(1, 1f);
+        }
         else
-            group.DOFade(0, .5f);
+            group.DOFade(0, .5f).OnComplete(() => gameObject.SetActive(false));
     }
 }

@@ -47,7 +47,7 @@ public class ModuleHeart : MonoBehaviour
         mSuperArmor = true;
         mHeartCount--;
         heartList[mHeartCount].SetActive(false);
-        // Game over at zero. Super armor stays on, so no further hits count.
+        // Game over at zero. Super armor stays on until ResetHeart, so no further hits count.
         if(mHeartCount <= 0)
         {
             gameover.SetActive(true);
@@ -65,6 +65,7 @@ public class ModuleHeart : MonoBehaviour
     public void ResetHeart()
     {
         mHeartCount = heartList.Count;
+        mSuperArmor = false;
         for(int i = 0; i < heartList.Count; i++)
         {
             heartList[i].SetActive(true);

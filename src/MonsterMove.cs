@@ -27,6 +27,7 @@ public class MonsterMove : MonoBehaviour
 
     public float initPosition;  //랜덤값을 받을 변수
     private float shake;    //흔들림 변수
+    private float bossTime;
     public float shakeRange = 20f;  //진폭
     public float shakeSpeed = 50f;  //흔들림의 세기
     public float trackRange = 350f; //대각선 범위
@@ -65,6 +66,7 @@ public class MonsterMove : MonoBehaviour
         speed = UnityEngine.Random.Range(100f, 200f);
         imoveDir = (moveDir)UnityEngine.Random.Range(0, 2);
         initPosition = UnityEngine.Random.Range(-550f, 550f);
+        bossTime = 0;
 
         // Left-moving monsters start at the right edge (x 450) and right-moving ones at -450, so
         // each crosses the full width before the exit check fires.
@@ -108,7 +110,9 @@ public class MonsterMove : MonoBehaviour
                         isTracking = true;                      
                         break;
                     case moveType.Boss:
-                        Invoke("Tracking", BossDelay);
+                        bossTime += Time.deltaTime;
+                        if (bossTime >= BossDelay)
+                            Tracking();
                         break;
                 }
             }
@@ -142,7 +146,9 @@ public class MonsterMove : MonoBehaviour
                         isTracking = true;
                         break;
                     case moveType.Boss:
-                        Invoke("Tracking", BossDelay);
+                        bossTime += Time.deltaTime;
+                        if (bossTime >= BossDelay)
+                            Tracking();
                         break;
                 }
 

@@ -79,11 +79,11 @@ public class SUIPanel : MonoBehaviour
 		{
 			mIsShow = false;
 			HideInfo();
-			// prevPanel is read before RemoveAt, while this panel is still on the stack.
+			// prevPanel is read before Remove, while this panel is still on the stack.
 			prevPanel.ShowInfo();
 			go.SetActive(value: false);
 			prevPanel.go.SetActive(value: true);
-			mPanelStack.RemoveAt(mLastIndex);
+			mPanelStack.Remove(this);
 		}
 	}
 

@@ -151,6 +151,23 @@ public class GameTests
         mob.transform.position = P1 + new Vector3(40, 0, 0);
         Program.Run(0.5f);
         Assert.True(Vector2.Distance(mob.transform.position, P1) < 10);
+
+        Program.Start();
+        Find("Monster1").GetComponent<MonsterMove>().imoveType = MonsterMove.moveType.Boss;
+        mob = Spawned();
+        start = mob.transform.position;
+        Time.timeScale = 0f;
+        Program.Run(1f);
+        Time.timeScale = 1f;
+        Program.Run(4.9f);
+        Assert.Equal(start, mob.transform.position);
+        for (int i = 0; i < 30; i++)
+        {
+            Vector3 before = mob.transform.position;
+            Program.Run(Program.FrameTime);
+            Assert.True(Vector2.Distance(before, mob.transform.position) < 2);
+        }
+        Assert.NotEqual(start, mob.transform.position);
     }
 
     [Fact]
@@ -184,6 +201,9 @@ public class GameTests
         Assert.Equal(0, ModuleHeart.instance.heartCount);
         Assert.True(Find("GameOverPanel").activeSelf);
         Assert.Equal(("none", "GameOver"), (Music, Effect));
+        ModuleHeart.instance.ResetHeart();
+        ModuleHeart.instance.MinusHeart();
+        Assert.Equal(4, ModuleHeart.instance.heartCount);
         Click("HomeButton");
         Program.Run(1.1f);
         Assert.True(Find("TitleUI").activeSelf);

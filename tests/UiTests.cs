@@ -139,6 +139,15 @@ public class UiTests
         SUIPanel.BackPressForce();
         Assert.False(second.isShow);
         Assert.True(first.gameObject.activeSelf);
+
+        SUIPanel third = new GameObject().AddComponent<SUIPanel>();
+        second.Show();
+        third.Show();
+        second.Hide();
+        third.Hide();
+        Assert.True(first.gameObject.activeSelf);
+        Assert.False(second.gameObject.activeSelf);
+        Assert.Equal(1, SUIPanel.stackCount);
     }
 
     [Fact]
