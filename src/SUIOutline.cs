@@ -25,37 +25,37 @@ public class SUIOutLine : Outline
 		{
 			return;
 		}
-		int num = (int)lineStyle;
+		int lineCount = (int)lineStyle;
 		List<UIVertex> stream = SListPool<UIVertex>.Get();
 		vh.GetUIVertexStream(stream);
 		// One copy of the original vertices per direction, plus the originals: 6 vertices with
 		// Line8 need 6 × 9 = 54 slots. Reserving them up front avoids regrowing the pooled list
 		// while copies are appended.
-		int num2 = stream.Count * (num + 1);
-		if (stream.Capacity < num2)
+		int capacity = stream.Count * (lineCount + 1);
+		if (stream.Capacity < capacity)
 		{
-			stream.Capacity = num2;
+			stream.Capacity = capacity;
 		}
-		int num3 = 0;
+		int start = 0;
 		int count = stream.Count;
 		for (int i = 0; i < 4; i++)
 		{
 			float offsetX = mLineX[i] * base.effectDistance.x;
 			float offsetY = mLineY[i] * base.effectDistance.y;
-			ApplyShadowZeroAlloc(stream, effectColor, num3, stream.Count, offsetX, offsetY);
+			ApplyShadowZeroAlloc(stream, effectColor, start, stream.Count, offsetX, offsetY);
 			// Each pass starts from the block the previous pass appended, so the offsets are
 			// applied one block after another.
-			num3 = count;
+			start = count;
 			count = stream.Count;
 		}
 		if (lineStyle == OUTLINE_STYLE.Line8)
 		{
 			for (int j = 4; j < 8; j++)
 			{
-				float offsetX2 = mLineX[j] * base.effectDistance.x;
-				float offsetY2 = mLineY[j] * base.effectDistance.y;
-				ApplyShadowZeroAlloc(stream, effectColor, num3, stream.Count, offsetX2, offsetY2);
-				num3 = count;
+				float offsetX = mLineX[j] * base.effectDistance.x;
+				float offsetY = mLineY[j] * base.effectDistance.y;
+				ApplyShadowZeroAlloc(stream, effectColor, start, stream.Count, offsetX, offsetY);
+				start = count;
 				count = stream.Count;
 			}
 		}
