@@ -40,7 +40,7 @@ public class SUIPanel : MonoBehaviour
 
 	private void Init()
 	{
-		if (!(rectTrn != null))
+		if (rectTrn == null)
 		{
 			rectTrn = GetComponent<RectTransform>();
 			go = base.gameObject;

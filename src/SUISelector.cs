@@ -13,7 +13,7 @@ public class SUISelector : MonoBehaviour, IPointerClickHandler, IEventSystemHand
 
 	private void Init()
 	{
-		if (!(mRectTrn != null))
+		if (mRectTrn == null)
 		{
 			mRectTrn = GetComponent<RectTransform>();
 		}

@@ -35,7 +35,7 @@ public class SUITab : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPo
 
 	private void Init()
 	{
-		if (!(mRectTrn != null))
+		if (mRectTrn == null)
 		{
 			mRectTrn = GetComponent<RectTransform>();
 			if (targetImage != null)

@@ -97,7 +97,7 @@ public class SUIToggle : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, 
 	public void SetDim(bool enable)
 	{
 		Init();
-		if (!(mImage == null))
+		if (mImage != null)
 		{
 			// mOriColor is captured on the first Init, so the colour is restored to what the Image
 			// had then.
