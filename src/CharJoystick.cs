@@ -37,7 +37,7 @@ public class CharJoystick : MonoBehaviour
             for (i = 0; i < Input.touchCount; i++)
             {
                 Touch t = Input.GetTouch(i);
-                float curdist = Vector2.Distance((Vector2)Camera.main.ScreenToWorldPoint(t.position), centerPos);
+                float curdist = Vector2.Distance(Camera.main.ScreenToWorldPoint(t.position), centerPos);
                 if (curdist < dist)
                 {
                     dist = curdist;
