@@ -70,7 +70,7 @@ public class MonsterMove : MonoBehaviour
 
         // Left-moving monsters start at the right edge (x 450) and right-moving ones at -450, so
         // each crosses the full width before the exit check fires.
-        tr.localPosition = new Vector2((imoveDir == moveDir.left) ? initPosX : -450f, initPosition);
+        tr.localPosition = new Vector2((imoveDir == moveDir.left) ? initPosX : -initPosX, initPosition);
 
     }
     void Update()
@@ -120,7 +120,7 @@ public class MonsterMove : MonoBehaviour
 
         else
         {
-            if (tr.localPosition.x < -450f)
+            if (tr.localPosition.x < -initPosX)
             {
                 Hide();
 
