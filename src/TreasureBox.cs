@@ -25,9 +25,8 @@ public class TreasureBox : MonoBehaviour
         IngameController.instance.hasPlayer1 = player.name == "Player1";
         IngameController.instance.UpPlay();
         IngameController.instance.UpdateAnim();
-        var token = player.name;
-        IngameController.instance.player1.ToggleCrown(token == "Player1");
-        IngameController.instance.player2.ToggleCrown(token == "Player2");
+        IngameController.instance.player1.ToggleCrown(player.name == "Player1");
+        IngameController.instance.player2.ToggleCrown(player.name == "Player2");
 
     }
 }
