@@ -50,7 +50,7 @@ public class IngameController : MonoBehaviour
     public bool check = false;
     public System.Diagnostics.Stopwatch timer = new System.Diagnostics.Stopwatch();
     private Vector3 vectCrown = new Vector3(0, 170, 0);
-    private Vector3 vect = new Vector3(0, 100, 0);
+    private Vector3 vectIndicator = new Vector3(0, 100, 0);
     private Vector3 vectDamage = new Vector3(20, 20, 0);
     
     public GameObject crown1;
@@ -96,8 +96,8 @@ public class IngameController : MonoBehaviour
     {
         crown1.transform.position = player1.transform.position + vectCrown;
         crown2.transform.position = player2.transform.position + vectCrown;
-        indicator1.transform.position = player1.transform.position + vect;
-        indicator2.transform.position = player2.transform.position + vect;
+        indicator1.transform.position = player1.transform.position + vectIndicator;
+        indicator2.transform.position = player2.transform.position + vectIndicator;
     }
 
     public void DownPlay()
